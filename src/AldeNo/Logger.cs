@@ -1,0 +1,22 @@
+using System;
+
+namespace AldeNo
+{
+    /// <summary>
+    /// Writes one line a message to standard error.
+    /// </summary>
+    public class Logger
+    {
+        public static Logger Instance { get; } = new Logger();
+
+        public void Info(string message)
+        {
+            Console.Error.WriteLine("INFO " + message);
+        }
+
+        public void Error(Exception exception)
+        {
+            Console.Error.WriteLine("ERROR " + exception.GetType().Name + ": " + exception.Message);
+        }
+    }
+}
