@@ -13,7 +13,7 @@ namespace GameUpdateService
     /// One stream to an update server: GET http://{server}/{type}/{region}/{id}, answered by an
     /// element with Id and Version attributes, or 404 when the server does not know the id.
     /// </summary>
-    public class US4GameInfoStream
+    public class US4GameInfoStream : IDisposable
     {
         private readonly HttpClient client = new HttpClient();
         private readonly Game game;
@@ -47,6 +47,11 @@ namespace GameUpdateService
         public void Close()
         {
             this.client.Dispose();
+        }
+
+        public void Dispose()
+        {
+            this.Close();
         }
     }
 }

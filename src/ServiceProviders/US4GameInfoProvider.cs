@@ -18,8 +18,7 @@ namespace GameInfoService.ServiceProviders
     public class US4GameInfoProvider : GameInfoServiceProviderBase
     {
         /// <summary>
-        /// The unit depends on the caller: GetGameAsync reads this as seconds (1,000,000 s, about
-        /// 11.6 days), the other methods as milliseconds (1,000,000 ms, about 16.7 minutes).
+        /// In milliseconds (1,000,000 ms, about 16.7 minutes).
         /// </summary>
         private const double CANCELLATION_TIMEOUT = 1000000;
 
@@ -38,7 +37,7 @@ namespace GameInfoService.ServiceProviders
             try
             {
                 var cancelScource = new CancellationTokenSource();
-                cancelScource.CancelAfter(TimeSpan.FromSeconds(CANCELLATION_TIMEOUT));
+                cancelScource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
 
                 // A missing game is turned into an exception so the shared catch logs it and null
                 // is returned.
@@ -51,7 +50,7 @@ namespace GameInfoService.ServiceProviders
                 // The region is set on the catalog entry before the stream is built from it, so
                 // the request goes to that region.
                 game.ServiceRegion = serviceRegion;
-                var us4Stream = new US4GameInfoStream(game);
+                using var us4Stream = new US4GameInfoStream(game);
                 GameInfo gameResult = await us4Stream.GetGameAsync(gameKey, cancelScource.Token, UpdateInfoType.GameInfo);
                 if (gameResult == null)
                 {
@@ -93,7 +92,7 @@ namespace GameInfoService.ServiceProviders
                 }
 
                 launcherId = launcher.GameId;
-                var us4Stream = new US4GameInfoStream(launcher);
+                using var us4Stream = new US4GameInfoStream(launcher);
                 GameInfo response = await us4Stream.GetGameAsync(launcherId, cancelScource.Token, UpdateInfoType.Launcher);
                 us4Stream.Close();
 
@@ -125,7 +124,7 @@ namespace GameInfoService.ServiceProviders
                 game.GameId = gameId;
                 game.ServiceRegion = serviceRegion;
 
-                var us4Stream = new US4GameInfoStream(game, updateServer);
+                using var us4Stream = new US4GameInfoStream(game, updateServer);
                 GameInfo response = await us4Stream.GetGameAsync(game.GameId, cancelScource.Token, UpdateInfoType.Launcher);
                 us4Stream.Close();
 
@@ -159,7 +158,7 @@ namespace GameInfoService.ServiceProviders
                 foreach (var game in games)
                 {
                     game.ServiceRegion = serviceRegion;
-                    var gameUs4Stream = new US4GameInfoStream(game);
+                    using var gameUs4Stream = new US4GameInfoStream(game);
                     // The result is discarded; the list returns the catalog entries themselves.
                     await gameUs4Stream.GetGameAsync(game.GameId, cancelScource.Token, UpdateInfoType.GameInfo);
                     gameUs4Stream.Close();
@@ -167,7 +166,7 @@ namespace GameInfoService.ServiceProviders
                     foreach (var testGame in game.TestServerGames)
                     {
                         testGame.ServiceRegion = serviceRegion;
-                        var testGameUs4Stream = new US4GameInfoStream(testGame);
+                        using var testGameUs4Stream = new US4GameInfoStream(testGame);
                         await testGameUs4Stream.GetGameAsync(testGame.GameId, cancelScource.Token, UpdateInfoType.GameInfo);
                         testGameUs4Stream.Close();
                     }
