@@ -36,8 +36,8 @@ namespace GameInfoService.ServiceProviders
         {
             try
             {
-                var cancelScource = new CancellationTokenSource();
-                cancelScource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
+                var cancelSource = new CancellationTokenSource();
+                cancelSource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
 
                 // A missing game is turned into an exception so the shared catch logs it and null
                 // is returned.
@@ -51,7 +51,7 @@ namespace GameInfoService.ServiceProviders
                 // the request goes to that region.
                 game.ServiceRegion = serviceRegion;
                 using var us4Stream = new US4GameInfoStream(game);
-                GameInfo gameResult = await us4Stream.GetGameAsync(gameKey, cancelScource.Token, UpdateInfoType.GameInfo);
+                GameInfo gameResult = await us4Stream.GetGameAsync(gameKey, cancelSource.Token, UpdateInfoType.GameInfo);
                 if (gameResult == null)
                 {
                     return null;
@@ -80,8 +80,8 @@ namespace GameInfoService.ServiceProviders
         {
             try
             {
-                var cancelScource = new CancellationTokenSource();
-                cancelScource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
+                var cancelSource = new CancellationTokenSource();
+                cancelSource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
 
                 // The launcher entry is chosen by region, unlike games, which are chosen by key.
                 var launcher = this.GameCatalog.GetLauncher(catalogXml, serviceRegion);
@@ -93,7 +93,7 @@ namespace GameInfoService.ServiceProviders
 
                 launcherId = launcher.GameId;
                 using var us4Stream = new US4GameInfoStream(launcher);
-                GameInfo response = await us4Stream.GetGameAsync(launcherId, cancelScource.Token, UpdateInfoType.Launcher);
+                GameInfo response = await us4Stream.GetGameAsync(launcherId, cancelSource.Token, UpdateInfoType.Launcher);
                 us4Stream.Close();
 
                 return response;
@@ -118,14 +118,14 @@ namespace GameInfoService.ServiceProviders
         {
             try
             {
-                var cancelScource = new CancellationTokenSource();
-                cancelScource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
+                var cancelSource = new CancellationTokenSource();
+                cancelSource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
                 Game game = new Game();
                 game.GameId = gameId;
                 game.ServiceRegion = serviceRegion;
 
                 using var us4Stream = new US4GameInfoStream(game, updateServer);
-                GameInfo response = await us4Stream.GetGameAsync(game.GameId, cancelScource.Token, UpdateInfoType.Launcher);
+                GameInfo response = await us4Stream.GetGameAsync(game.GameId, cancelSource.Token, UpdateInfoType.Launcher);
                 us4Stream.Close();
 
                 return response;
@@ -151,8 +151,8 @@ namespace GameInfoService.ServiceProviders
         {
             try
             {
-                var cancelScource = new CancellationTokenSource();
-                cancelScource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
+                var cancelSource = new CancellationTokenSource();
+                cancelSource.CancelAfter(TimeSpan.FromMilliseconds(CANCELLATION_TIMEOUT));
 
                 var games = this.GameCatalog.GetGameCatalog(catalogXml);
                 foreach (var game in games)
@@ -160,14 +160,14 @@ namespace GameInfoService.ServiceProviders
                     game.ServiceRegion = serviceRegion;
                     using var gameUs4Stream = new US4GameInfoStream(game);
                     // The result is discarded; the list returns the catalog entries themselves.
-                    await gameUs4Stream.GetGameAsync(game.GameId, cancelScource.Token, UpdateInfoType.GameInfo);
+                    await gameUs4Stream.GetGameAsync(game.GameId, cancelSource.Token, UpdateInfoType.GameInfo);
                     gameUs4Stream.Close();
 
                     foreach (var testGame in game.TestServerGames)
                     {
                         testGame.ServiceRegion = serviceRegion;
                         using var testGameUs4Stream = new US4GameInfoStream(testGame);
-                        await testGameUs4Stream.GetGameAsync(testGame.GameId, cancelScource.Token, UpdateInfoType.GameInfo);
+                        await testGameUs4Stream.GetGameAsync(testGame.GameId, cancelSource.Token, UpdateInfoType.GameInfo);
                         testGameUs4Stream.Close();
                     }
                 }
